@@ -1,4 +1,5 @@
 using System.Xml.Serialization;
+using Plugin.App.Interface;
 
 namespace Plugin.App.Models.Config
 {

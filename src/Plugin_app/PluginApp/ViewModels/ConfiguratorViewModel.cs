@@ -17,6 +17,7 @@ using Resto.Front.Api.UI;
 using Serilog;
 using Plugin.Sdk.Wpf.Interfaces;
 using Splat;
+using ILogger = Serilog.ILogger;
 
 namespace Plugin.App.Wpf.ViewModels
 {

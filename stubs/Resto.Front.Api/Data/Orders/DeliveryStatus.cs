@@ -1,0 +1,10 @@
+// Заглушка API плагинов iikoFront (Resto.Front.Api): только то, что вызывает плагин.
+namespace Resto.Front.Api.Data.Orders
+{
+    public enum DeliveryStatus
+    {
+        New,
+        OnWay,
+        Delivered
+    }
+}

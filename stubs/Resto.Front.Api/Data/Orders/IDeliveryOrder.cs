@@ -1,0 +1,8 @@
+// Заглушка API плагинов iikoFront (Resto.Front.Api): только то, что вызывает плагин.
+namespace Resto.Front.Api.Data.Orders
+{
+    public interface IDeliveryOrder : IOrder
+    {
+        DeliveryStatus DeliveryStatus { get; }
+    }
+}

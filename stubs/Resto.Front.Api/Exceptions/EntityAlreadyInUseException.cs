@@ -1,0 +1,12 @@
+// Заглушка API плагинов iikoFront (Resto.Front.Api): только то, что вызывает плагин.
+using System;
+
+namespace Resto.Front.Api.Exceptions
+{
+    public class EntityAlreadyInUseException : Exception
+    {
+        public EntityAlreadyInUseException(string message) : base(message)
+        {
+        }
+    }
+}
