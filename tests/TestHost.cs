@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Plugin.App.Extensions.Order;
 using Plugin.App.Models.Config;
+using Plugin.App.Services;
 using Resto.Front.Api.Data.Brd;
 using Resto.Front.Api.Data.Orders;
 using Resto.Front.Api.Data.Security;
@@ -15,8 +16,6 @@ namespace Plugin.App.Tests
     /// </summary>
     public static class TestHost
     {
-        public const string Pin = "1234";
-
         /// <summary>
         /// Оплаченные заказы: 1 курьер в пути, 2 курьер доставлен, 3 курьер новый,
         /// 4 самовывоз готовится, 5 самовывоз приготовлен, 6 самовывоз частично готов
@@ -24,8 +23,9 @@ namespace Plugin.App.Tests
         public static InMemoryFront NewFront(out ICredentials credentials)
         {
             var front = new InMemoryFront(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()), "8.0", "Касса 1", "Зал");
-            front.AddUser(Pin);
-            credentials = front.GetCredentials(Pin);
+            var pin = new GeneralConstantsService().IikoUserPin;
+            front.AddUser(pin);
+            credentials = front.GetCredentials(pin);
             front.AddOrder(1, OrderServiceTypes.DeliveryByCourier, 500, 500, DeliveryStatus.OnWay, OrderItemStatus.CookingCompleted);
             front.AddOrder(2, OrderServiceTypes.DeliveryByCourier, 500, 500, DeliveryStatus.Delivered, OrderItemStatus.CookingCompleted);
             front.AddOrder(3, OrderServiceTypes.DeliveryByCourier, 500, 500, DeliveryStatus.New, OrderItemStatus.CookingCompleted);

@@ -21,7 +21,7 @@ namespace Plugin.App.Helper
                 .Where(order => order.Status != OrderStatus.Closed)
                 .Where(order => order.CheckAutoClosing(operationService))
                 .ToList();
-            logger.Information("Найдено заказов для автозакрытия: {Count}.", deliveryOrders.Count);
+            if (deliveryOrders.Count > 0) logger.Information("Найдено заказов для автозакрытия: {Count}.", deliveryOrders.Count);
             return deliveryOrders;
         }
     }

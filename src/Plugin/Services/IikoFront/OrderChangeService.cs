@@ -56,7 +56,7 @@ namespace Plugin.App.Services.IikoFront
             {
                 if(!pluginConfig.DeliveryStatusCloseRule.IsClosingDeliveredStatus) return;
                 
-                _logger.Information("Заказ {Number} помечен как закрытый так как заказ в готовке.", deliveryOrder.Number);
+                _logger.Information("Заказ {Number} помечен как закрытый так как заказ доставлен.", deliveryOrder.Number);
                 deliveryOrder.MarkAsAutoClosing(_operationService, _credentials);
             }
         }
