@@ -189,9 +189,7 @@ namespace Plugin.App.Wpf.ViewModels
                     DeliverySessionIsClosingDeliveredStatus = _config.DeliverySessionCloseRule.IsClosingDeliveredStatus;
 
                     DeliveryTimeCloseIsActive = _config.DeliveryTimeCloseRule.IsActive;
-                    DeliveryTimeCloseTimeString = DateTime
-                        .ParseExact(_config.DeliveryTimeCloseRule.TimeString, "HH:mm:ss",
-                            CultureInfo.InvariantCulture).ToString("HH:mm");
+                    DeliveryTimeCloseTimeString = _config.DeliveryTimeCloseRule.Time.ToString(@"hh\:mm");
                     DeliveryTimeIsClosingOnWayStatus = _config.DeliveryTimeCloseRule.IsClosingOnWayStatus;
                     DeliveryTimeIsClosingDeliveredStatus = _config.DeliveryTimeCloseRule.IsClosingDeliveredStatus;
 
@@ -208,9 +206,7 @@ namespace Plugin.App.Wpf.ViewModels
                     SelfDeliveryTimeCloseIsActive = _config.SelfDeliveryTimeCloseRule.IsActive;
                     SelfDeliveryTimeIsClosingCookingStatus = _config.SelfDeliveryTimeCloseRule.IsClosingCookingStatus;
                     SelfDeliveryTimeIsClosingCookedStatus = _config.SelfDeliveryTimeCloseRule.IsClosingCookedStatus;
-                    SelfDeliveryTimeCloseTimeString = DateTime
-                        .ParseExact(_config.SelfDeliveryTimeCloseRule.TimeString, "HH:mm:ss",
-                            CultureInfo.InvariantCulture).ToString("HH:mm");
+                    SelfDeliveryTimeCloseTimeString = _config.SelfDeliveryTimeCloseRule.Time.ToString(@"hh\:mm");
 
                     SelfDeliveryStatusCloseIsActive = _config.SelfDeliveryStatusCloseRule.IsActive;
                     SelfDeliveryStatusIsClosingCookingStatus =
@@ -271,12 +267,20 @@ namespace Plugin.App.Wpf.ViewModels
 
 
                 });
-                Dispatcher.Invoke(() => ((System.Windows.Window) ((Plugin.Sdk.Wpf.ViewModels.AppRouterScreen) this.HostScreen).View).Close());
+                CloseWindow();
             }
             catch (Exception ex)
             {
                 _logger.Error(ex, ex.Message);
             }
+        }
+
+        /// <summary>
+        /// Закрывает окно через диспетчер WPF. Отдельный метод: без WPF (под Mono) его ошибка попадает в catch SaveConfig
+        /// </summary>
+        private void CloseWindow()
+        {
+            Dispatcher.Invoke(() => ((System.Windows.Window) ((Plugin.Sdk.Wpf.ViewModels.AppRouterScreen) this.HostScreen).View).Close());
         }
 
         public IObservable<System.Reactive.Unit> SaveConfigObservable()
