@@ -26,12 +26,11 @@ namespace Plugin.App.Tests
             Action<IPluginConfig, IDeliveryOrder> self) => (config, order) =>
             (order.OrderType.OrderServiceType == OrderServiceTypes.DeliveryByCourier ? courier : self)(config, order);
 
-        [Fact]
-        public void CafeSessionService_MarksByShiftOpeningRule()
+        /// <summary>
+        /// Правило помечает заказы только по своим флагам и только когда оно активно
+        /// </summary>
+        private static void AssertMarksByRuleFlags(Func<InMemoryFront, ICredentials, Action<IPluginConfig, IDeliveryOrder>> handler)
         {
-            Func<InMemoryFront, ICredentials, Action<IPluginConfig, IDeliveryOrder>> handler =
-                (front, credentials) => new CafeSessionService(front, credentials, Logger.None).HandleOrderOnShiftOpening;
-
             Assert.Equal(new[] { 1, 2, 4, 5 }, MarkedBy(TestHost.Config(true, true, true), handler));
             Assert.Equal(new[] { 1, 4 }, MarkedBy(TestHost.Config(true, true, false), handler));
             Assert.Equal(new[] { 2, 5 }, MarkedBy(TestHost.Config(true, false, true), handler));
@@ -39,18 +38,20 @@ namespace Plugin.App.Tests
         }
 
         [Fact]
+        public void CafeSessionService_MarksByShiftOpeningRule()
+        {
+            AssertMarksByRuleFlags((front, credentials) =>
+                new CafeSessionService(front, credentials, Logger.None).HandleOrderOnShiftOpening);
+        }
+
+        [Fact]
         public void OrderChangeService_MarksByStatusRule()
         {
-            Func<InMemoryFront, ICredentials, Action<IPluginConfig, IDeliveryOrder>> handler = (front, credentials) =>
+            AssertMarksByRuleFlags((front, credentials) =>
             {
                 var service = new OrderChangeService(front, credentials, Logger.None);
                 return ByType(service.CourierDeliveryOrderHandle, service.SelfDeliveryOrderHandle);
-            };
-
-            Assert.Equal(new[] { 1, 2, 4, 5 }, MarkedBy(TestHost.Config(true, true, true), handler));
-            Assert.Equal(new[] { 1, 4 }, MarkedBy(TestHost.Config(true, true, false), handler));
-            Assert.Equal(new[] { 2, 5 }, MarkedBy(TestHost.Config(true, false, true), handler));
-            Assert.Empty(MarkedBy(TestHost.Config(false, true, true), handler));
+            });
         }
 
         [Fact]

@@ -9,6 +9,6 @@ namespace Plugin.Sdk.Wpf.Interfaces
         /// <summary>
         /// Создаёт модель представления с параметрами и показывает её окно
         /// </summary>
-        TViewModel ShowDialog<TViewModel>(ProcessAttachingType attachingType, int screen, params Parameter[] parameters);
+        void ShowDialog<TViewModel>(ProcessAttachingType attachingType, int screen, params Parameter[] parameters);
     }
 }

@@ -24,14 +24,13 @@ namespace Plugin.Sdk.Wpf.Services
             _logger = logger;
         }
 
-        public TViewModel ShowDialog<TViewModel>(ProcessAttachingType attachingType, int screen, params Parameter[] parameters)
+        public void ShowDialog<TViewModel>(ProcessAttachingType attachingType, int screen, params Parameter[] parameters)
         {
             var resourceService = _scope.Resolve<ResourceService>();
-            var viewModel = _scope.Resolve<TViewModel>(
+            _scope.Resolve<TViewModel>(
                 parameters.Append(new TypedParameter(typeof(IScreen), new AppRouterScreen())));
             _logger.Information("Диалог {ViewModel} ({AttachingType}, экран {Screen}, тема {Theme}) создан; окно WPF не показывается.",
                 typeof(TViewModel).Name, attachingType, screen, resourceService.Theme);
-            return viewModel;
         }
     }
 }
