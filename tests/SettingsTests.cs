@@ -23,8 +23,11 @@ namespace Plugin.App.Tests
             viewModel.LoadConfig().Wait();
             Assert.Equal("00:00", viewModel.DeliveryTimeCloseTimeString);
 
+            viewModel.DeliverySessionCloseIsActive = true;
             viewModel.DeliverySessionIsClosingOnWayStatus = true;
+            viewModel.SelfDeliveryTimeCloseIsActive = true;
             viewModel.SelfDeliveryTimeIsClosingCookedStatus = true;
+            viewModel.DeliveryStatusIsClosingDeliveredStatus = true; // правило выключено, статус отмечен
             viewModel.DeliveryTimeCloseTimeString = "07:05";
             viewModel.SelfDeliveryTimeCloseTimeString = "23:30";
             viewModel.SaveConfigCommand.Execute().Wait();

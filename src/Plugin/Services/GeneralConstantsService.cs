@@ -1,3 +1,4 @@
+using System.Configuration;
 using Plugin.Sdk.Interfaces;
 
 namespace Plugin.App.Services
@@ -23,9 +24,9 @@ namespace Plugin.App.Services
         public int PluginLicenseModuleId => PluginLicense;
 
         /// <summary>
-        /// Пин пользователя айки для запроса авторизаций
+        /// Пин пользователя айки для запроса авторизаций: настройка IikoUserPin в Plugin.App.dll.config
         /// </summary>
-        public string IikoUserPin => "<user-pin>";
+        public string IikoUserPin => ConfigurationManager.OpenExeConfiguration(GetType().Assembly.Location).AppSettings.Settings["IikoUserPin"].Value;
         
         /// <summary>
         /// Версия

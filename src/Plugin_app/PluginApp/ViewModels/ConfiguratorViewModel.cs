@@ -227,40 +227,39 @@ namespace Plugin.App.Wpf.ViewModels
                 {
                     DeliverySessionCloseRule = new DeliverySessionCloseRuleConfig()
                     {
-                        IsActive = DeliverySessionIsClosingOnWayStatus || DeliverySessionIsClosingDeliveredStatus,
+                        IsActive = DeliverySessionCloseIsActive,
                         IsClosingOnWayStatus = DeliverySessionIsClosingOnWayStatus,
                         IsClosingDeliveredStatus = DeliverySessionIsClosingDeliveredStatus
                     },
                     DeliveryTimeCloseRule = new DeliveryTimeCloseRuleConfig()
                     {
-                        IsActive = DeliveryTimeIsClosingOnWayStatus || DeliveryTimeIsClosingDeliveredStatus,
+                        IsActive = DeliveryTimeCloseIsActive,
                         TimeString = DeliveryTimeCloseTimeString,
                         IsClosingOnWayStatus = DeliveryTimeIsClosingOnWayStatus,
                         IsClosingDeliveredStatus = DeliveryTimeIsClosingDeliveredStatus
                     },
                     DeliveryStatusCloseRule = new DeliveryStatusCloseRuleConfig()
                     {
-                        IsActive = DeliveryStatusIsClosingOnWayStatus || DeliveryStatusIsClosingDeliveredStatus,
+                        IsActive = DeliveryStatusCloseIsActive,
                         IsClosingOnWayStatus = DeliveryStatusIsClosingOnWayStatus,
                         IsClosingDeliveredStatus = DeliveryStatusIsClosingDeliveredStatus
                     },
                     SelfDeliverySessionCloseRule = new SelfDeliverySessionCloseRuleConfig()
                     {
-                        IsActive = SelfDeliverySessionIsClosingCookingStatus ||
-                                   SelfDeliverySessionIsClosingCookedStatus,
+                        IsActive = SelfDeliverySessionCloseIsActive,
                         IsClosingCookingStatus = SelfDeliverySessionIsClosingCookingStatus,
                         IsClosingCookedStatus = SelfDeliverySessionIsClosingCookedStatus
                     },
                     SelfDeliveryTimeCloseRule = new SelfDeliveryTimeCloseRuleConfig()
                     {
-                        IsActive = SelfDeliveryTimeIsClosingCookingStatus || SelfDeliveryTimeIsClosingCookedStatus,
+                        IsActive = SelfDeliveryTimeCloseIsActive,
                         TimeString = SelfDeliveryTimeCloseTimeString,
                         IsClosingCookingStatus = SelfDeliveryTimeIsClosingCookingStatus,
                         IsClosingCookedStatus = SelfDeliveryTimeIsClosingCookedStatus
                     },
                     SelfDeliveryStatusCloseRule = new SelfDeliveryStatusCloseRuleConfig()
                     {
-                        IsActive = SelfDeliveryStatusIsClosingCookingStatus || SelfDeliveryStatusIsClosingCookedStatus,
+                        IsActive = SelfDeliveryStatusCloseIsActive,
                         IsClosingCookingStatus = SelfDeliveryStatusIsClosingCookingStatus,
                         IsClosingCookedStatus = SelfDeliveryStatusIsClosingCookedStatus
                     }
