@@ -8,7 +8,6 @@ using Plugin.App.Models.Config;
 using Plugin.Sdk.Attributes;
 using Plugin.Sdk.Interfaces;
 using Resto.Front.Api;
-using Resto.Front.Api.Data.Common;
 using Resto.Front.Api.Data.Orders;
 using Resto.Front.Api.Services;
 using Resto.Front.Api.UI;
@@ -40,48 +39,46 @@ namespace Plugin.App.Workers
 
         public override void Elapsed()
         {
-            var DeliveryOrderNotClosedList =
-                DeliveryOrderHelper.GetNotClosedDeliveryOrder(_operationService, Logger);
-            DeliveryOrderNotClosedList.ForEach(
-                (Action<IDeliveryOrder>)((IDeliveryOrder deliveryOrder) =>
+            DeliveryOrderHelper.GetNotClosedDeliveryOrder(_operationService, Logger).ForEach(
+                deliveryOrder =>
                 {
                     try
                     {
                         _deliveryCloseService.CloseOrder(deliveryOrder);
-                        this.Logger.Information<int, Guid>("Order {OrderNumber}:{OrderId} closed successfully.",
-                            ((IOrder)deliveryOrder).Number, ((IEntity)deliveryOrder).Id);
+                        Logger.Information("Order {OrderNumber}:{OrderId} closed successfully.",
+                            deliveryOrder.Number, deliveryOrder.Id);
                     }
                     catch (EntityNotFoundException ex)
                     {
-                        this.Logger.Error((Exception)ex, ex.Message);
+                        Logger.Error(ex, ex.Message);
                     }
                     catch (EntityAlreadyInUseException)
                     {
-                        this.Logger.Information<int, Guid>(
+                        Logger.Information(
                             "Failed to close order {OrderNumber}:{OrderId} because it was being edited at the time of closing.",
-                            ((IOrder)deliveryOrder).Number, ((IEntity)deliveryOrder).Id);
+                            deliveryOrder.Number, deliveryOrder.Id);
                     }
                     catch (PaymentActionFailedException ex)
                     {
                         if (ex.Message.ToLower().Contains("уже") || ex.Message.ToLower().Contains("already"))
                         {
-                            Logger.Warning<int, Guid>(
+                            Logger.Warning(
                                 "Order {OrderNumber}:{OrderId} already closed.", deliveryOrder.Number, deliveryOrder.Id);
                         }
                         else
                         {
-                            Logger.Error<int, Guid, string>(ex,
+                            Logger.Error(ex,
                                 "Failed to close order {OrderNumber}:{OrderId}. Error: {ErrorMessage}.",
                                 deliveryOrder.Number, deliveryOrder.Id, ex.Message);
                         }
                     }
                     catch (Exception ex)
                     {
-                        this.Logger.Error<int, Guid, string>(ex,
+                        Logger.Error(ex,
                             "Failed to close order {OrderNumber}:{OrderId}. Error: {ErrorMessage}.",
-                            ((IOrder)deliveryOrder).Number, ((IEntity)deliveryOrder).Id, ex.Message);
+                            deliveryOrder.Number, deliveryOrder.Id, ex.Message);
                     }
-                }));
+                });
         }
     }
 }
