@@ -1,7 +1,5 @@
 using System;
-using System.Globalization;
 using System.Reactive;
-using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
@@ -134,13 +132,13 @@ namespace Plugin.App.Wpf.ViewModels
 
         #region Commands
 
-        public ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> LoadConfigCommand { get; }
-        public ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> SaveConfigCommand { get; }
+        public ReactiveCommand<Unit, Unit> LoadConfigCommand { get; }
+        public ReactiveCommand<Unit, Unit> SaveConfigCommand { get; }
         public IObservable<bool> CanSaveConfigObservable { get; }
 
-        public ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> CloseCommand => ReactiveCommand.Create(
+        public ReactiveCommand<Unit, Unit> CloseCommand => ReactiveCommand.Create(
             () => ((System.Windows.Window) ((Plugin.Sdk.Wpf.ViewModels.AppRouterScreen) this.HostScreen).View)
-                .Close(), (IObservable<bool>)null, (IScheduler)null);
+                .Close());
 
         #endregion
 
@@ -158,26 +156,23 @@ namespace Plugin.App.Wpf.ViewModels
                 x => x.DeliveryTimeCloseTimeString,
                 x => x.SelfDeliveryTimeCloseTimeString, CanSaveConfig);
             this.LoadConfigCommand =
-                ReactiveCommand.CreateFromObservable(this.LoadConfig, (IObservable<bool>)null,
-                    (IScheduler) null);
+                ReactiveCommand.CreateFromObservable(this.LoadConfig);
             this.SaveConfigCommand =
-                ReactiveCommand.CreateFromObservable(this.SaveConfigObservable, CanSaveConfigObservable,
-                    (IScheduler) null);
-            var di = new CompositeDisposable();
-            di.Add(
-                this.LoadConfigCommand.ThrownExceptions.Subscribe<Exception>((Action<Exception>)(ex =>
+                ReactiveCommand.CreateFromObservable(this.SaveConfigObservable, CanSaveConfigObservable);
+            this._disposables = new CompositeDisposable();
+            this._disposables.Add(
+                this.LoadConfigCommand.ThrownExceptions.Subscribe(ex =>
                 {
                     logger.Error(ex, ex.Message);
-                })));
-            di.Add(
-                this.SaveConfigCommand.ThrownExceptions.Subscribe<Exception>((Action<Exception>)(ex =>
+                }));
+            this._disposables.Add(
+                this.SaveConfigCommand.ThrownExceptions.Subscribe(ex =>
                 {
                     logger.Error(ex, ex.Message);
-                })));
-            this._disposables = di;
+                }));
             this.LoadConfigCommand.Execute().RunAsync(_tokenSource.Token);
         }
-        public IObservable<System.Reactive.Unit> LoadConfig()
+        public IObservable<Unit> LoadConfig()
         {
             return Observable.Start(
                 () =>
@@ -282,7 +277,7 @@ namespace Plugin.App.Wpf.ViewModels
             Dispatcher.Invoke(() => ((System.Windows.Window) ((Plugin.Sdk.Wpf.ViewModels.AppRouterScreen) this.HostScreen).View).Close());
         }
 
-        public IObservable<System.Reactive.Unit> SaveConfigObservable()
+        public IObservable<Unit> SaveConfigObservable()
         {
             return Observable.StartAsync(() =>
             {
@@ -290,12 +285,12 @@ namespace Plugin.App.Wpf.ViewModels
             }, RxApp.MainThreadScheduler);
         }
 
-        internal bool CanSaveConfig(string DeliveryTimeCloseTimeString, string SelfDeliveryTimeCloseTimeString)
+        internal bool CanSaveConfig(string deliveryTimeCloseTimeString, string selfDeliveryTimeCloseTimeString)
         {
-            var validatorDeliveryTimeString = new TimeStringValidator().Validate(DeliveryTimeCloseTimeString);
+            var validatorDeliveryTimeString = new TimeStringValidator().Validate(deliveryTimeCloseTimeString);
             var validatorSelfDeliveryTimeString =
-                new TimeStringValidator().Validate(SelfDeliveryTimeCloseTimeString);
-            return validatorDeliveryTimeString.IsValid && validatorSelfDeliveryTimeString.IsValid ? true : false;
+                new TimeStringValidator().Validate(selfDeliveryTimeCloseTimeString);
+            return validatorDeliveryTimeString.IsValid && validatorSelfDeliveryTimeString.IsValid;
         }
     }
 }
