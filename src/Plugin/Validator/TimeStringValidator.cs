@@ -18,24 +18,24 @@ namespace Plugin.App.Validator
         }
 
         /// <summary>
-        ///     Проверка времени на часы и минутыы
+        ///     Проверка времени на часы и минуты
         /// </summary>
         /// <param name="timeString">HH:mm</param>
         /// <returns></returns>
         private bool BeValidTime(string timeString)
         {
-            var TimeRegex = "^([01]?[0-9]|2[0-3]):([0-5]?[0-9])$";
+            var timeRegex = "^([01]?[0-9]|2[0-3]):([0-5]?[0-9])$";
             
-            return Regex.IsMatch(timeString, TimeRegex);
+            return Regex.IsMatch(timeString, timeRegex);
         }
 
         /// <inheritdoc />
-        public new FluentValidation.Results.ValidationResult Validate(string context)
+        public new FluentValidation.Results.ValidationResult Validate(string timeString)
         {
-            context = context ?? string.Empty;
-            context = context.Replace("\n", "");
+            timeString = timeString ?? string.Empty;
+            timeString = timeString.Replace("\n", "");
             
-            return base.Validate(context);
+            return base.Validate(timeString);
         }
     }
 }

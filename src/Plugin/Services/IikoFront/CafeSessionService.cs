@@ -95,8 +95,8 @@ namespace Plugin.App.Services.IikoFront
             
             if(!pluginConfig.SelfDeliverySessionCloseRule.IsActive) return;
 
-            var isOrderNotReadyAtAll = !deliveryOrder.Items.Any(productitem => productitem.Status != OrderItemStatus.CookingStarted);
-            var isOrderCompletelyReady = !deliveryOrder.Items.Any(productitem => productitem.Status != OrderItemStatus.CookingCompleted) ;
+            var isOrderNotReadyAtAll = !deliveryOrder.Items.Any(productItem => productItem.Status != OrderItemStatus.CookingStarted);
+            var isOrderCompletelyReady = !deliveryOrder.Items.Any(productItem => productItem.Status != OrderItemStatus.CookingCompleted) ;
 
             if (isOrderNotReadyAtAll)
             {
