@@ -12,7 +12,7 @@ using Serilog;
 namespace Plugin.App.Services.IikoFront
 {
     /// <summary>
-    /// Сервис для обработки сессий
+    /// Сервис пометки заказов на автозакрытие при изменении статуса
     /// </summary>
     public class OrderChangeService : IOrderChangeService
     {

@@ -12,7 +12,7 @@ using Serilog;
 namespace Plugin.App.Services.IikoFront
 {
     /// <summary>
-    /// Сервис для обработки сессий
+    /// Сервис пометки заказов на автозакрытие по заданному времени
     /// </summary>
     public class TimeChangeService : ITimeChangeService
     {
